@@ -303,8 +303,9 @@ namespace List_of_Stuff
         private void Form1_SizeChanged(object sender, EventArgs e)
         {
             // Minimising hides the window and shows the tray icon; double-clicking the icon or
-            // choosing Show reverses this.
-            if (this.WindowState == FormWindowState.Minimized)
+            // choosing Show reverses this. While the icon shows, the window is being brought back:
+            // making a minimised window visible raises SizeChanged, which must not hide it again.
+            if (this.WindowState == FormWindowState.Minimized && !NotifyIcon1.Visible)
             {
                 this.Visible = false;
                 NotifyIcon1.Visible = true;
@@ -327,7 +328,7 @@ namespace List_of_Stuff
                 this.Size = new System.Drawing.Size(Conversions.ToInteger(Conversions.ToString(width)), Conversions.ToInteger(Conversions.ToString(height)));
             }
 
-            if (File.Exists("C:\\stufflist.txt") == true)
+            if (File.Exists("c:\\stufflist.txt") == true)
             {
                 r = new StreamReader("c:\\stufflist.txt");
                 // Peek returns -1 once the stream is exhausted, so each pass reads exactly one
@@ -371,18 +372,18 @@ namespace List_of_Stuff
 
         private void NotifyIcon1_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            NotifyIcon1.Visible = false;
             // The window is made visible before restoring its state so it comes back at normal
-            // size rather than staying minimised.
+            // size rather than staying minimised; the icon is hidden last (see Form1_SizeChanged).
             this.Visible = true;
             this.WindowState = FormWindowState.Normal;
+            NotifyIcon1.Visible = false;
         }
 
         private void ShowToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            NotifyIcon1.Visible = false;
             this.Visible = true;
             this.WindowState = FormWindowState.Normal;
+            NotifyIcon1.Visible = false;
         }
 
         private void ListBox1_DoubleClick(object sender, EventArgs e)
