@@ -91,6 +91,26 @@ namespace ListOfStuff.Tests
             Assert.True(e.Handled);
         }
 
+        // Acts once on the first shown form of type T while run() keeps its message loop going.
+        static void WhenShown<T>(Action run, Action<T> act) where T : Form
+        {
+            T shown = null;
+            EventHandler idle = (s, e) =>
+            {
+                if (shown == null && (shown = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible)) != null)
+                    act(shown);
+            };
+            Application.Idle += idle;
+            try
+            {
+                run();
+            }
+            finally
+            {
+                Application.Idle -= idle;
+            }
+        }
+
         static string[] Items(Form1 form) => form.ListBox1.Items.Cast<string>().ToArray();
 
         [Fact]
@@ -189,26 +209,12 @@ namespace ListOfStuff.Tests
             var form = Open();
             AboutBox1 about = null;
             string[] shown = null;
-            EventHandler idle = (s, e) =>
+            WhenShown<AboutBox1>(() => form.AboutToolStripMenuItem.PerformClick(), box =>
             {
-                if (about != null)
-                    return;
-                about = Application.OpenForms.OfType<AboutBox1>().FirstOrDefault(f => f.Visible);
-                if (about != null)
-                {
-                    shown = new[] { about.LabelProductName.Text, about.LabelVersion.Text };
-                    about.OKButton.PerformClick();
-                }
-            };
-            Application.Idle += idle;
-            try
-            {
-                form.AboutToolStripMenuItem.PerformClick();
-            }
-            finally
-            {
-                Application.Idle -= idle;
-            }
+                about = box;
+                shown = new[] { box.LabelProductName.Text, box.LabelVersion.Text };
+                box.OKButton.PerformClick();
+            });
 
             Assert.Equal(new[] { "List Of Stuff", "Version 1.0.0.4" }, shown);
             Assert.False(about.Visible);
@@ -230,24 +236,17 @@ namespace ListOfStuff.Tests
         public void ThePlaceIsSavedInTheSettingsOnceTheWindowHasClosed()
         {
             var saved = List_of_Stuff.My.MySettings.Default.MainFormLocation;
-            EventHandler idle = (s, e) =>
+            try
             {
-                var form = Application.OpenForms.OfType<Form1>().FirstOrDefault(f => f.Visible);
-                if (form != null)
+                WhenShown<Form1>(Program.Main, form =>
                 {
                     form.Location = new Point(123, 45);
                     form.Close();
-                }
-            };
-            Application.Idle += idle;
-            try
-            {
-                Program.Main();
+                });
                 Assert.Equal(new Point(123, 45), new List_of_Stuff.My.MySettings().MainFormLocation);
             }
             finally
             {
-                Application.Idle -= idle;
                 List_of_Stuff.My.MySettings.Default.MainFormLocation = saved;
                 List_of_Stuff.My.MySettings.Default.Save();
             }
