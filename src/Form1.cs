@@ -317,8 +317,8 @@ namespace List_of_Stuff
             // The instance check runs before the size and the list are loaded, so a second copy
             // ends without reading the file or touching the window.
             this.CheckInstanceOfApp();
-            object width = My.MyProject.Computer.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\List Of Stuff", "Width", null);
-            object height = My.MyProject.Computer.Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\List Of Stuff", "Height", null);
+            object width = My.MyProject.Computer.Registry.GetValue(@"HKEY_CURRENT_USER\SOFTWARE\List Of Stuff", "Width", null);
+            object height = My.MyProject.Computer.Registry.GetValue(@"HKEY_CURRENT_USER\SOFTWARE\List Of Stuff", "Height", null);
             // The saved size is applied only when both values exist; otherwise the designer size
             // of 460 by 386 client pixels stays.
             if (width != null && height != null)
@@ -452,8 +452,8 @@ namespace List_of_Stuff
         {
             // Size is stored only when a drag resize ends, so maximising or minimising does not
             // change the saved values.
-            List_of_Stuff.My.MyProject.Computer.Registry.SetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\List Of Stuff", "Width", this.Size.Width);
-            List_of_Stuff.My.MyProject.Computer.Registry.SetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\List Of Stuff", "Height", this.Size.Height);
+            List_of_Stuff.My.MyProject.Computer.Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\List Of Stuff", "Width", this.Size.Width);
+            List_of_Stuff.My.MyProject.Computer.Registry.SetValue("HKEY_CURRENT_USER\\SOFTWARE\\List Of Stuff", "Height", this.Size.Height);
         }
     }
 }

@@ -20,7 +20,7 @@ namespace ListOfStuff.Tests
     public class Form1Tests : IDisposable
     {
         const string ListFile = "c:\\stufflist.txt";
-        const string Key = @"HKEY_LOCAL_MACHINE\SOFTWARE\List Of Stuff";
+        const string Key = @"HKEY_CURRENT_USER\SOFTWARE\List Of Stuff";
 
         readonly byte[] savedList = File.Exists(ListFile) ? File.ReadAllBytes(ListFile) : null;
         readonly object savedWidth = Registry.GetValue(Key, "Width", null);
@@ -44,7 +44,7 @@ namespace ListOfStuff.Tests
 
         static void SetSize(object width, object height)
         {
-            using (var key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\List Of Stuff"))
+            using (var key = Registry.CurrentUser.CreateSubKey(@"SOFTWARE\List Of Stuff"))
             {
                 foreach (var value in new[] { Tuple.Create("Width", width), Tuple.Create("Height", height) })
                 {
