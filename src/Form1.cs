@@ -78,7 +78,7 @@ namespace List_of_Stuff
             //
             //Button2
             //
-            this.Button2.Anchor = (AnchorStyles)(System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right);
+            this.Button2.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             this.Button2.Location = new System.Drawing.Point(390, 7);
             this.Button2.Name = "Button2";
             this.Button2.Size = new System.Drawing.Size(58, 23);
@@ -89,7 +89,7 @@ namespace List_of_Stuff
             //
             //ListBox1
             //
-            this.ListBox1.Anchor = (AnchorStyles)(AnchorStyles.Top | AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
+            this.ListBox1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             this.ListBox1.ForeColor = System.Drawing.SystemColors.WindowText;
             this.ListBox1.FormattingEnabled = true;
             this.ListBox1.Location = new System.Drawing.Point(12, 59);
@@ -100,7 +100,7 @@ namespace List_of_Stuff
             //
             //TextBox1
             //
-            this.TextBox1.Anchor = (AnchorStyles)(AnchorStyles.Top | AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right);
+            this.TextBox1.Anchor = AnchorStyles.Top | AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             this.TextBox1.Location = new System.Drawing.Point(12, 32);
             this.TextBox1.Name = "TextBox1";
             this.TextBox1.Size = new System.Drawing.Size(436, 20);
