@@ -237,10 +237,7 @@ namespace List_of_Stuff
             // The list is already empty here, so the loop below writes nothing and the new
             // StreamWriter leaves the file truncated to zero lines.
             w = new StreamWriter("c:\\stufflist.txt");
-            int i = 0;
-            // With an empty list this bound is -1 and the loop does not run.
-            int loopTo1 = checked(ListBox1.Items.Count - 1);
-            for (i = 0; i <= loopTo1; i++)
+            for (int i = 0; i < ListBox1.Items.Count; i++)
                 NewLateBinding.LateCall(w, null, "WriteLine", new object[] { ListBox1.Items[i] }, null, null, new bool[] { true }, true);
             NewLateBinding.LateCall(w, null, "Close", new object[0], null, null, null, true);
         }
@@ -357,9 +354,7 @@ namespace List_of_Stuff
                     // The whole list is rewritten on each change, so the file always mirrors the
                     // list order, one entry per line.
                     w = new StreamWriter("c:\\stufflist.txt");
-                    int i = 0;
-                    int loopTo = checked(ListBox1.Items.Count - 1);
-                    for (i = 0; i <= loopTo; i++)
+                    for (int i = 0; i < ListBox1.Items.Count; i++)
                         NewLateBinding.LateCall(w, null, "WriteLine", new object[] { ListBox1.Items[i] }, null, null, new bool[] { true }, true);
                     NewLateBinding.LateCall(w, null, "Close", new object[0], null, null, null, true);
                 }
@@ -395,9 +390,7 @@ namespace List_of_Stuff
                 ListBox1.Items.RemoveAt(ListBox1.SelectedIndex);
             }
             w = new StreamWriter("c:\\stufflist.txt");
-            int i = 0;
-            int loopTo1 = checked(ListBox1.Items.Count - 1);
-            for (i = 0; i <= loopTo1; i++)
+            for (int i = 0; i < ListBox1.Items.Count; i++)
                 NewLateBinding.LateCall(w, null, "WriteLine", new object[] { ListBox1.Items[i] }, null, null, new bool[] { true }, true);
             NewLateBinding.LateCall(w, null, "Close", new object[0], null, null, null, true);
         }
