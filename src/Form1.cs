@@ -281,8 +281,7 @@ namespace List_of_Stuff
         {
             string ModuleName = Process.GetCurrentProcess().MainModule.ModuleName;
             string AppFile = System.IO.Path.GetFileNameWithoutExtension(ModuleName);
-            Process[] procs;
-            procs = Process.GetProcessesByName(AppFile);
+            Process[] procs = Process.GetProcessesByName(AppFile);
             // The current process is always among the matches, so a count above one means another
             // copy with the same module name is running.
             if (procs.Length > 1)
